@@ -129,9 +129,10 @@ namespace WebServiceCall
             {
                 _pobjParameters[i] = getValue(this.Controls["txtParam" + i + "Value"].Text, i);
             }
-            // Hide rather than Close so the caller can still read ObjectParameters after
-            // ShowDialog returns.
-            this.Hide();
+            // Ends the dialog by its result rather than Close, so the caller can still read
+            // ObjectParameters after ShowDialog returns; a bare Hide leaves the owner disabled
+            // under Mono.
+            this.DialogResult = DialogResult.OK;
         }
 
         /// <summary>
