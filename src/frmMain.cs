@@ -69,7 +69,18 @@ namespace WebServiceCall
                             "short",
                             "uint",
                             "ulong",
-                            "long"
+                            "long",
+                            "Int32",
+                            "Double",
+                            "Single",
+                            "Boolean",
+                            "Char",
+                            "Decimal",
+                            "UInt16",
+                            "Int16",
+                            "UInt32",
+                            "UInt64",
+                            "Int64"
                             };
         
         private void InitializeComponent()

@@ -149,24 +149,32 @@ namespace WebServiceCall
                 case "int":
                     return int.Parse(strValue);
                 case "double":
+                case "Double":
                     return double.Parse(strValue);
                 case "float":
+                case "Single":
                     return float.Parse(strValue);
                 case "bool":
+                case "Boolean":
                     return bool.Parse(strValue);
                 case "SByte":
                     return sbyte.Parse(strValue);
                 case "char":
+                case "Char":
                     return char.Parse(strValue);
                 case "decimal":
+                case "Decimal":
                     return decimal.Parse(strValue);
                 case "ushort":
+                case "UInt16":
                     return ushort.Parse(strValue);
                 case "short":
                     return short.Parse(strValue);
                 case "uint":
+                case "UInt32":
                     return uint.Parse(strValue);
                 case "ulong":
+                case "UInt64":
                     return ulong.Parse(strValue);
                 case "long":
                     return long.Parse(strValue);

@@ -166,11 +166,16 @@ namespace WebServiceCall.Tests
             SelectMethod("Add");
             Assert.Equal(new[] { "a: ", "b: " }, AddParameters("2", "40"));
             Assert.Equal(new object[] { 2, 40 }, Get<object[]>(main, "objParameters"));
+
+            SelectMethod("Half");
+            AddParameters("5");
+            Assert.Equal(new object[] { 5.0 }, Get<object[]>(main, "objParameters"));
         }
 
         [Fact]
         public void Call_shows_a_simple_result_a_complex_one_by_property_or_the_error()
         {
+            Assert.Equal("42", Call("Add", "2", "40"));
             Assert.Equal("olleh", Call("Reverse", "hello"));
             Assert.False(Control<LinkLabel>("lnLblXML").Visible);
 
