@@ -45,7 +45,8 @@ namespace WebServiceCall.Tests
             control.GetType().GetMethod(method, Any).Invoke(control, new object[] { e });
         }
 
-        /// <summary>Runs the action on the next modal form that opens and returns that form.</summary>
+        /// <summary>Runs the action on the next modal form that opens; the function returned stops
+        /// waiting and gives that form, or null if none opened.</summary>
         static Func<Form> Answer(Action<Form> action)
         {
             Form answered = null;
