@@ -97,11 +97,6 @@ class StubRequest : SimpleWorkerRequest
         return header == null ? null : header[1];
     }
 
-    public override string[][] GetUnknownRequestHeaders()
-    {
-        return headers.Where(h => GetKnownRequestHeaderIndex(h[0]) < 0).ToArray();
-    }
-
     public override void SendStatus(int statusCode, string statusDescription) { Status = statusCode; }
 
     public override void SendKnownResponseHeader(int index, string value)

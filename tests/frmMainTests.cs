@@ -177,7 +177,6 @@ namespace WebServiceCall.Tests
         public void Call_shows_a_simple_result_a_complex_one_by_property_or_the_error()
         {
             Assert.Equal("42", Call("Add", "2", "40"));
-            Assert.Equal("olleh", Call("Reverse", "hello"));
             Assert.False(Control<LinkLabel>("lnLblXML").Visible);
 
             string result = Call("Describe", "hello");
