@@ -408,6 +408,7 @@ namespace WebServiceCall
                 string strUrl = txtServiceUrl.Text.ToLower().EndsWith("?wsdl") ? txtServiceUrl.Text : txtServiceUrl.Text + "?WSDL";
                 stream = client.OpenRead(strUrl);
                 description = System.Web.Services.Description.ServiceDescription.Read(stream);
+                stream.Close();
 
                 // Only SOAP 1.2 bindings are imported; a description without them yields a warning
                 // and nothing is listed.
@@ -453,7 +454,7 @@ namespace WebServiceCall
         /// </summary>
         private void lstWebMethods_DoubleClick(object sender, EventArgs e)
         {
-            if (lstWebMethods.Items.Count > 0)
+            if (lstWebMethods.SelectedIndex >= 0)
             {
                 txtSelectedMethod.Text = lstWebMethods.SelectedItem.ToString();
                 if (results.Errors.Count > 0)
@@ -473,10 +474,9 @@ namespace WebServiceCall
                     // CreateInstance gets the bare type name shown in txtWebServiceName; this
                     // relies on the generated types sitting in an empty namespace.
                     wsvcClass = results.CompiledAssembly.CreateInstance(txtWebServiceName.Text);
-                    // The list index is used as an index into GetMethods(), which also returns
-                    // inherited and async/Begin/End methods, so the two orders must line up for
-                    // the right MethodInfo to be picked.
-                    miCall = wsvcClass.GetType().GetMethods()[lstWebMethods.SelectedIndex];
+                    // Looked up by the double-clicked name, as GetMethods() also returns inherited
+                    // and accessor methods in no set order; of overloads, the first is taken.
+                    miCall = wsvcClass.GetType().GetMethods().First(m => m.Name == txtSelectedMethod.Text);
                     txtReturns.Text = miCall.ReturnType.Name;
                     txtAddParameters.Enabled = true;
                 }
@@ -491,17 +491,16 @@ namespace WebServiceCall
             {
                 if (txtSelectedMethod.Text.Length > 0)
                 {
-                    // Indexes exported types by the lstServices position and methods by the
-                    // lstWebMethods position, assuming both orders match the compiled assembly.
-                    int iParams = results.CompiledAssembly.GetExportedTypes()[lstServices.SelectedIndex].GetMethods()[lstWebMethods.SelectedIndex].GetParameters().Length;
+                    // The parameters are those of miCall, the method double-clicked last.
+                    int iParams = miCall.GetParameters().Length;
                     frmParameters frmParams = new frmParameters(iParams);
                     for (int i = 0; i < iParams; i++)
                     {
                         frmParams.addControls("lblParam" + i + "Name",
-                            results.CompiledAssembly.GetExportedTypes()[lstServices.SelectedIndex].GetMethods()[lstWebMethods.SelectedIndex].GetParameters()[i].Name + ": ", "txtParam" + i + "Value");
+                            miCall.GetParameters()[i].Name + ": ", "txtParam" + i + "Value");
                         // Type names lose their "System." prefix, so "System.Int32" becomes
                         // "Int32", one of the names frmParameters.getValue can parse.
-                        frmParams.addParamType(results.CompiledAssembly.GetExportedTypes()[lstServices.SelectedIndex].GetMethods()[lstWebMethods.SelectedIndex].GetParameters()[i].ParameterType.ToString().Replace("System.", ""), i);
+                        frmParams.addParamType(miCall.GetParameters()[i].ParameterType.ToString().Replace("System.", ""), i);
                     }
                     frmParams.ShowDialog(this);
                     // Null if the dialog was cancelled; the next call then invokes with null
@@ -565,7 +564,7 @@ namespace WebServiceCall
 
         private void lstServices_DoubleClick(object sender, EventArgs e)
         {
-            if (lstServices.Items.Count > 0)
+            if (lstServices.SelectedIndex >= 0)
             {
                 txtWebServiceName.Text = lstServices.SelectedItem.ToString();
                 lstWebMethods.Items.Clear();
@@ -616,6 +615,7 @@ namespace WebServiceCall
             frmMC.txtFinalResult.Text = this.txtFinalResult.Text;
             frmMC.WindowState = FormWindowState.Maximized;
             frmMC.ShowDialog(this);
+            frmMC.Dispose();
         }
 
         private void lnLblXML_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
@@ -639,27 +639,30 @@ namespace WebServiceCall
                 frmViewXML frmXML = new frmViewXML();
                 System.Xml.Serialization.XmlSerializer xmlSz = new System.Xml.Serialization.XmlSerializer(objResult.GetType());
 
-                // The temp file is only written and deleted when no exception occurs; on an error
-                // the writer is left open and the file stays.
-                StreamWriter sw = new StreamWriter(strFileName);
-                if (blnChange)
+                // The writer is closed even on an error, but the temp file is only deleted when no
+                // exception occurs.
+                using (StreamWriter sw = new StreamWriter(strFileName))
                 {
-                    MemoryStream ms = new MemoryStream();
-                    xmlSz.Serialize(ms, objResult);
-                    byte[] b = ms.ToArray();
-                    String strTemp = new UTF8Encoding().GetString(b);
-                    // Unescaping "&gt;" and "&lt;" turns embedded XML text back into markup, which
-                    // can make the document malformed.
-                    sw.Write(strTemp.Replace("&gt;", ">").Replace("&lt;", "<"));
+                    if (blnChange)
+                    {
+                        MemoryStream ms = new MemoryStream();
+                        xmlSz.Serialize(ms, objResult);
+                        byte[] b = ms.ToArray();
+                        String strTemp = new UTF8Encoding().GetString(b);
+                        // Unescaping "&gt;" and "&lt;" turns embedded XML text back into markup, which
+                        // can make the document malformed.
+                        sw.Write(strTemp.Replace("&gt;", ">").Replace("&lt;", "<"));
+                    }
+                    else
+                    {
+                        xmlSz.Serialize(sw, objResult);
+                    }
+                    sw.Close();
                 }
-                else
-                {
-                    xmlSz.Serialize(sw, objResult);
-                }
-                sw.Close();
                 frmXML.wbMain.Navigate(strFileName);
                 frmXML.WindowState = FormWindowState.Maximized;
                 frmXML.ShowDialog(this);
+                frmXML.Dispose();
 
                 File.Delete(strFileName);
             }

@@ -125,9 +125,21 @@ namespace WebServiceCall
             // Relies on the textbox names "txtParam" + i + "Value" given by the caller, in order
             // from 0; a gap makes the lookup return null.
             _pobjParameters = new object[iParamsCount];
-            for (int i = 0; i < iParamsCount; i++)
+            try
             {
-                _pobjParameters[i] = getValue(this.Controls["txtParam" + i + "Value"].Text, i);
+                for (int i = 0; i < iParamsCount; i++)
+                {
+                    _pobjParameters[i] = getValue(this.Controls["txtParam" + i + "Value"].Text, i);
+                }
+            }
+            catch (Exception ex) when (ex is FormatException || ex is OverflowException)
+            {
+                // The dialog stays open so the value can be corrected; until then there are no
+                // parameters, as after Cancel.
+                _pobjParameters = null;
+                MessageBox.Show("Please correct the parameter values. Error: " + ex.Message,
+                    "Add Parameters", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
             }
             // Ends the dialog by its result rather than Close, so the caller can still read
             // ObjectParameters after ShowDialog returns; a bare Hide leaves the owner disabled
@@ -136,9 +148,9 @@ namespace WebServiceCall
         }
 
         /// <summary>
-        /// Parse failures throw FormatException or OverflowException from the Submit handler;
-        /// nothing here catches them. Any unlisted type name, including arrays and complex types,
-        /// is passed on as the raw string.
+        /// Parse failures throw FormatException or OverflowException, which the Submit handler
+        /// reports. Any unlisted type name, including arrays and complex types, is passed on as
+        /// the raw string.
         /// </summary>
         private object getValue(String strValue, int pos)
         {

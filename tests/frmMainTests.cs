@@ -164,8 +164,25 @@ namespace WebServiceCall.Tests
             Control<Button>("txtAddParameters").PerformClick();
             Assert.Equal("Test Web Service", box().Text);
 
+            // Selecting another type without double-clicking it keeps the method's own parameters,
+            // and text that does not parse is reported with the dialog left open to correct it.
             SelectMethod("Add");
-            Assert.Equal(new[] { "a: ", "b: " }, AddParameters("2", "40"));
+            Control<ListBox>("lstServices").SelectedItem = "Measure";
+            string[] labels = null;
+            Func<Form> warning = null;
+            Answer(form =>
+            {
+                labels = form.Controls.OfType<Label>().Select(l => l.Text).ToArray();
+                warning = Answer(message => Press(message, "OK"));
+                form.Controls["txtParam0Value"].Text = "x";
+                form.Controls["txtParam1Value"].Text = "40";
+                Press(form, "Submit");
+                form.Controls["txtParam0Value"].Text = "2";
+                Press(form, "Submit");
+            });
+            Control<Button>("txtAddParameters").PerformClick();
+            Assert.Equal(new[] { "a: ", "b: " }, labels);
+            Assert.Equal("Add Parameters", warning().Text);
             Assert.Equal(new object[] { 2, 40 }, Get<object[]>(main, "objParameters"));
 
             SelectMethod("Half");
