@@ -101,7 +101,7 @@ namespace WebServiceCall
             this.txtFinalResult = new System.Windows.Forms.TextBox();
             this.label6 = new System.Windows.Forms.Label();
             this.btnCall = new System.Windows.Forms.Button();
-            this.txtAddParameters = new System.Windows.Forms.Button();
+            this.btnAddParameters = new System.Windows.Forms.Button();
             this.txtReturns = new System.Windows.Forms.TextBox();
             this.label7 = new System.Windows.Forms.Label();
             this.label8 = new System.Windows.Forms.Label();
@@ -241,15 +241,15 @@ namespace WebServiceCall
             this.btnCall.UseVisualStyleBackColor = true;
             this.btnCall.Click += new System.EventHandler(this.btnCall_Click);
             //
-            // txtAddParameters
+            // btnAddParameters
             //
-            this.txtAddParameters.Location = new System.Drawing.Point(88, 254);
-            this.txtAddParameters.Name = "txtAddParameters";
-            this.txtAddParameters.Size = new System.Drawing.Size(317, 29);
-            this.txtAddParameters.TabIndex = 9;
-            this.txtAddParameters.Text = "Add Parameters for the above method call";
-            this.txtAddParameters.UseVisualStyleBackColor = true;
-            this.txtAddParameters.Click += new System.EventHandler(this.txtAddParameters_Click);
+            this.btnAddParameters.Location = new System.Drawing.Point(88, 254);
+            this.btnAddParameters.Name = "btnAddParameters";
+            this.btnAddParameters.Size = new System.Drawing.Size(317, 29);
+            this.btnAddParameters.TabIndex = 9;
+            this.btnAddParameters.Text = "Add Parameters for the above method call";
+            this.btnAddParameters.UseVisualStyleBackColor = true;
+            this.btnAddParameters.Click += new System.EventHandler(this.btnAddParameters_Click);
             //
             // txtReturns
             //
@@ -332,7 +332,7 @@ namespace WebServiceCall
             this.Controls.Add(this.lstProperties);
             this.Controls.Add(this.txtReturns);
             this.Controls.Add(this.label7);
-            this.Controls.Add(this.txtAddParameters);
+            this.Controls.Add(this.btnAddParameters);
             this.Controls.Add(this.btnCall);
             this.Controls.Add(this.label6);
             this.Controls.Add(this.txtFinalResult);
@@ -372,7 +372,7 @@ namespace WebServiceCall
         private System.Windows.Forms.TextBox txtFinalResult;
         private System.Windows.Forms.Label label6;
         private System.Windows.Forms.Button btnCall;
-        private System.Windows.Forms.Button txtAddParameters;
+        private System.Windows.Forms.Button btnAddParameters;
         private System.Windows.Forms.TextBox txtReturns;
         private System.Windows.Forms.Label label7;
         private System.Windows.Forms.Label label8;
@@ -478,13 +478,13 @@ namespace WebServiceCall
                     // and accessor methods in no set order; of overloads, the first is taken.
                     miCall = wsvcClass.GetType().GetMethods().First(m => m.Name == txtSelectedMethod.Text);
                     txtReturns.Text = miCall.ReturnType.Name;
-                    txtAddParameters.Enabled = true;
+                    btnAddParameters.Enabled = true;
                 }
             }
         }
 
 
-        private void txtAddParameters_Click(object sender, EventArgs e)
+        private void btnAddParameters_Click(object sender, EventArgs e)
         {
             Boolean blnShow = false;
             if (lstServices.Items.Count > 0)
@@ -570,7 +570,7 @@ namespace WebServiceCall
                 lstWebMethods.Items.Clear();
                 lstProperties.Items.Clear();
                 txtSelectedMethod.Text = "";
-                txtAddParameters.Enabled = false;
+                btnAddParameters.Enabled = false;
                 for (int i = 0; i < ccUnit.Namespaces[0].Types[lstServices.SelectedIndex].Members.Count; i++)
                 {
                     if (ccUnit.Namespaces[0].Types[lstServices.SelectedIndex].Members[i].GetType().Name == "CodeMemberMethod")
@@ -589,7 +589,7 @@ namespace WebServiceCall
 
         private void Form1_Load(object sender, EventArgs e)
         {
-            txtAddParameters.Enabled = false;
+            btnAddParameters.Enabled = false;
         }
 
         private void btnCall_Click(object sender, EventArgs e)

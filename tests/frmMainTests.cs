@@ -99,7 +99,7 @@ namespace WebServiceCall.Tests
                     form.Controls["txtParam" + i + "Value"].Text = values[i];
                 Press(form, "Submit");
             });
-            Control<Button>("txtAddParameters").PerformClick();
+            Control<Button>("btnAddParameters").PerformClick();
             return labels;
         }
 
@@ -117,7 +117,7 @@ namespace WebServiceCall.Tests
             Assert.Equal("Call Any Web Service to test Instantly using Soap 1.2 protocol", main.Text);
             Assert.NotSame(new Form().Icon, main.Icon);
             Assert.Equal(22, main.Controls.Count);
-            Assert.False(Control<Button>("txtAddParameters").Enabled);
+            Assert.False(Control<Button>("btnAddParameters").Enabled);
         }
 
         [Fact]
@@ -151,7 +151,7 @@ namespace WebServiceCall.Tests
             SelectMethod("Half");
             Assert.Equal("Half", Control<TextBox>("txtSelectedMethod").Text);
             Assert.Equal("Double", Control<TextBox>("txtReturns").Text);
-            Assert.True(Control<Button>("txtAddParameters").Enabled);
+            Assert.True(Control<Button>("btnAddParameters").Enabled);
         }
 
         [Fact]
@@ -161,7 +161,7 @@ namespace WebServiceCall.Tests
             Answer(form => Press(form, "OK"));
             Execute("");
             Func<Form> box = Answer(form => Press(form, "OK"));
-            Control<Button>("txtAddParameters").PerformClick();
+            Control<Button>("btnAddParameters").PerformClick();
             Assert.Equal("Test Web Service", box().Text);
 
             // Selecting another type without double-clicking it keeps the method's own parameters,
@@ -180,7 +180,7 @@ namespace WebServiceCall.Tests
                 form.Controls["txtParam0Value"].Text = "2";
                 Press(form, "Submit");
             });
-            Control<Button>("txtAddParameters").PerformClick();
+            Control<Button>("btnAddParameters").PerformClick();
             Assert.Equal(new[] { "a: ", "b: " }, labels);
             Assert.Equal("Add Parameters", warning().Text);
             Assert.Equal(new object[] { 2, 40 }, Get<object[]>(main, "objParameters"));
@@ -203,7 +203,7 @@ namespace WebServiceCall.Tests
 
             SelectMethod("Add");
             Answer(form => Press(form, "Cancel"));
-            Control<Button>("txtAddParameters").PerformClick();
+            Control<Button>("btnAddParameters").PerformClick();
             Func<Form> box = Answer(form => Press(form, "OK"));
             Control<Button>("btnCall").PerformClick();
             Assert.NotNull(box());
