@@ -353,7 +353,7 @@ namespace WebServiceCall
             this.MinimizeBox = false;
             this.Name = "frmMain";
             this.Text = "Call Any Web Service to test Instantly using Soap 1.2 protocol";
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.frmMain_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
         }
@@ -587,7 +587,7 @@ namespace WebServiceCall
             }
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void frmMain_Load(object sender, EventArgs e)
         {
             btnAddParameters.Enabled = false;
         }
